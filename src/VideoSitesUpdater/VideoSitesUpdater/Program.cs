@@ -16,7 +16,6 @@ namespace VideoSitesUpdater
 			setup.ApplicationBase = Environment.CurrentDirectory;
 			setup.DisallowBindingRedirects = false;
 			setup.DisallowCodeDownload = true;
-			setup.SandboxInterop = true;
 			setup.ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
 
 			AppDomain ad = AppDomain.CreateDomain(sDomainName, null, setup);
