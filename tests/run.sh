@@ -14,22 +14,22 @@ fail=0
 check()
 {
 	want=$1
-	shift
+	text=$2
+	shift 2
 	out=$(MONO_PATH="$T" mono src/VideoSitesUpdater/VideoSitesUpdater/bin/Debug/net48/VideoSitesUpdater.exe "$@")
 	rc=$?
-	if [ $rc = $want ] && [ -z "$expect" -o "${out/$expect}" != "$out" ]; then
+	if [ $rc = $want ] && [[ $out == *"$text"* ]]; then
 		pass=$((pass+1))
 	else
 		fail=$((fail+1))
 		echo "FAIL: args '$*': exit $rc, want $want; output: $out"
 	fi
-	expect=
 }
-expect="Current Version: 1.0.8.124" check 2
-check 3 "$T/missing.dll"
-check 1 "$T/HDX4VideoSites.dll"
-check 4 "$T/unsigned.dll"
-check 0 "$T/new/HDX4VideoSites.dll"
+check 2 "Current Version: 1.0.8.124"
+check 3 "" "$T/missing.dll"
+check 1 "" "$T/HDX4VideoSites.dll"
+check 4 "" "$T/unsigned.dll"
+check 0 "" "$T/new/HDX4VideoSites.dll"
 if gacutil -l HDX4VideoSites | grep -q "Version=1.0.8.124"; then
 	gacutil -u HDX4VideoSites > /dev/null
 else
