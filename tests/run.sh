@@ -9,6 +9,7 @@ sn -q -k "$T/k.snk"
 mcs -t:library -out:"$T/HDX4VideoSites.dll" stubs/HDX4VideoSites.cs &&
 mcs -t:library -out:"$T/unsigned.dll" stubs/HDX4VideoSites.cs "$T/v.cs" &&
 mcs -t:library -keyfile:"$T/k.snk" -out:"$T/new/HDX4VideoSites.dll" stubs/HDX4VideoSites.cs "$T/v.cs" || exit 1
+M=$T
 pass=0
 fail=0
 check()
@@ -16,7 +17,7 @@ check()
 	want=$1
 	text=$2
 	shift 2
-	out=$(MONO_PATH="$T" mono src/VideoSitesUpdater/VideoSitesUpdater/bin/Debug/net48/VideoSitesUpdater.exe "$@")
+	out=$(MONO_PATH="$M" mono src/VideoSitesUpdater/VideoSitesUpdater/bin/Debug/net48/VideoSitesUpdater.exe "$@")
 	rc=$?
 	if [ $rc = $want ] && [[ $out == *"$text"* ]]; then
 		pass=$((pass+1))
@@ -29,6 +30,10 @@ check 2 "Current Version: 1.0.8.124"
 check 3 "" "$T/missing.dll"
 check 1 "" "$T/HDX4VideoSites.dll"
 check 4 "" "$T/unsigned.dll"
+check 0 "" "$T/new/HDX4VideoSites.dll"
+# none installed
+M=
+check 2 "Current Version: "
 check 0 "" "$T/new/HDX4VideoSites.dll"
 if gacutil -l HDX4VideoSites | grep -q "Version=1.0.8.124"; then
 	gacutil -u HDX4VideoSites > /dev/null

@@ -19,11 +19,18 @@ namespace VideoSitesUpdater
 			setup.ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
 
 			AppDomain ad = AppDomain.CreateDomain(sDomainName, null, setup);
-			Assembly a = ad.Load(assemblyname);
-			FileVersionInfo ver = System.Diagnostics.FileVersionInfo.GetVersionInfo(a.Location);
+			try
+			{
+				Assembly a = ad.Load(assemblyname);
+				FileVersionInfo ver = System.Diagnostics.FileVersionInfo.GetVersionInfo(a.Location);
 
-			Trace.WriteLine(ver.FileVersion.ToString() + " (" + ver.FileDescription + ")");
-			v = new Version(ver.FileVersion);
+				Trace.WriteLine(ver.FileVersion.ToString() + " (" + ver.FileDescription + ")");
+				v = new Version(ver.FileVersion);
+			}
+			catch(IOException)
+			{
+				// not in the global assembly cache in that version: v stays null and the dll gets installed
+			}
 
 			AppDomain.Unload(ad);
 
@@ -51,7 +58,7 @@ namespace VideoSitesUpdater
 				
 			if(args.Length == 0)
 			{
-				Console.WriteLine("Current Version: " + vgac.ToString());
+				Console.WriteLine("Current Version: " + vgac);
 				return 2;
 			}
 
