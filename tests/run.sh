@@ -1,5 +1,5 @@
 #!/bin/bash
-# Builds the program and runs it with mono, one case per job, checking the exit code.
+# Builds the program and runs it with mono, one case per job and two with nothing installed, checking the exit code.
 cd "$(dirname "$0")/.." || exit 1
 dotnet build -v q src/VideoSitesUpdater/VideoSitesUpdater || exit 1
 T=$(mktemp -d)
